@@ -1,0 +1,40 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace LaserHeadMonitor
+{
+    /// <summary>
+    /// RectangleWindow.xaml 的交互逻辑
+    /// </summary>
+    public partial class RectangleWindow : UserControl
+    {
+
+        public event Action RectangleClosed;
+        public RectangleWindow()
+        {
+            InitializeComponent();
+        }
+
+        #region 方法
+
+        #region 鼠标双击关闭窗口
+
+
+        /// <summary>
+        /// Double-clicking anywhere on the control raises RectangleClosed; removing the control is
+        /// left to the subscriber.
+        /// </summary>
+        private void UserControl_MouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            RectangleClosed?.Invoke();
+        }
+
+        #endregion
+
+
+        #endregion
+
+    }
+}
