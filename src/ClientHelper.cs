@@ -2,6 +2,7 @@ using LaserHeadMonitor.Http;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
@@ -171,12 +172,11 @@ namespace LaserHeadMonitor
 
         /// <summary>
         /// Values must already be scaled to the device's integer units; SendSetConfigCommand does
-        /// that. Numbers are formatted with the current culture, so a decimal comma would break the
-        /// JSON.
+        /// that. Numbers are formatted with the invariant culture, so the JSON keeps a decimal point.
         /// </summary>
         public string SetConfig(double offset, double uptmp, double downtmp, double fcstmp, double coltmp, double temprise, double triseprom, double tempprom, double colprom, double cavpre, bool dewdiffalarm, double dewlimit)
         {
-            string aCommand = "{" + string.Format("\"offset\":{0},\"uptmp\":{1},\"downtmp\":{2},\"fcstmp\":{3},\"coltmp\":{4},", offset, uptmp, downtmp, fcstmp, coltmp) + string.Format("\"temprise\":{0},\"triseprom\":{1},\"tempprom\":{2},\"colprom\":{3},\"cavpre\":{4},", temprise, triseprom, tempprom, colprom, cavpre) + string.Format("\"hum\":{0},\"humalm\":{1}", dewlimit, Convert.ToInt16(dewdiffalarm)) + "}";
+            string aCommand = "{" + string.Format(CultureInfo.InvariantCulture, "\"offset\":{0},\"uptmp\":{1},\"downtmp\":{2},\"fcstmp\":{3},\"coltmp\":{4},", offset, uptmp, downtmp, fcstmp, coltmp) + string.Format(CultureInfo.InvariantCulture, "\"temprise\":{0},\"triseprom\":{1},\"tempprom\":{2},\"colprom\":{3},\"cavpre\":{4},", temprise, triseprom, tempprom, colprom, cavpre) + string.Format(CultureInfo.InvariantCulture, "\"hum\":{0},\"humalm\":{1}", dewlimit, Convert.ToInt16(dewdiffalarm)) + "}";
 
             return aCommand;
         }
@@ -460,9 +460,8 @@ namespace LaserHeadMonitor
                     }
                     if (data.ContainsKey("humalm"))
                     {
-                        // The flag is set only when the parsed value equals the string "1"; a
-                        // numeric 1 parses as a long and compares false.
-                        DataSource.ForbiddenDewTempDiffAlarm = data["humalm"].Equals("1");
+                        // The head may send the flag as the number 1 or the string "1".
+                        DataSource.ForbiddenDewTempDiffAlarm = Convert.ToString(data["humalm"]) == "1";
                     }
 
                     DataSource.IsConfigInitialized = true;

@@ -1747,11 +1747,11 @@ namespace LaserHeadMonitor
         //报警和超限重置
         public void ResetWarningAndOverData()
         {
-            // After this call IsConfigInitialized stays false, so every alarm flag setter ignores
-            // writes until a caller sets it true again.
-            IsConfigInitialized = false;
+            // The flags are cleared first; afterwards IsConfigInitialized stays false, so every alarm
+            // flag setter ignores writes until a caller sets it true again.
             ResetWarningData();
             ResetOverData();
+            IsConfigInitialized = false;
         }
 
         public RecordQueue DataRecordQueue = new RecordQueue(75 * 60, 0.2);  //数据记录队列

@@ -78,14 +78,14 @@ namespace LaserHeadMonitor
                 }
             });
             
+            // Subscribed before the monitor task starts, so no message that arrives first is
+            // missed.
+            EMLoggerOp.LogOperationUdpServer.UdpServerReceived += WriteLog;
             Task.Run(() =>
             {
                 EMLoggerOp.LogOperationUdpServer.Connect("127.0.0.1", 8181);
                 EMLoggerOp.LogOperationUdpServer.StartMonitor();
             });
-            // Subscribed after the monitor task starts, so messages that arrive first may be
-            // missed.
-            EMLoggerOp.LogOperationUdpServer.UdpServerReceived += WriteLog;
             this.Closed += WindowClosed;
         }
 
@@ -261,8 +261,9 @@ namespace LaserHeadMonitor
                 case 3:
                     datasource.DynamicName = Properties.Resources.切割气压;
                     datasource.DynamicData = string.Format("{0}bar", datasource.Data_CutPre);
-                    // Cutting pressure sets no warning or second-value flags, so these keep the
-                    // values from the previous case.
+                    // Cutting pressure has no warning tier; the second-value flags keep the values
+                    // from the previous case.
+                    datasource.IsDynamicWarning = false;
                     datasource.IsDynamicOver = datasource.IsCutPreOver;
                     datasource.DynamicData2 = "";
                     MainShowTimerCount++;

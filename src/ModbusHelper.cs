@@ -245,7 +245,7 @@ namespace LaserHeadMonitor
                         var str = UshortToBinary(data2[0]);
                         // The string has the most significant bit first, so index 6 corresponds to
                         // bit 9 of the fault register.
-                        DataSource.Data_DownIns = Convert.ToInt32(str[6]); //下板滤芯状态
+                        DataSource.Data_DownIns = str[6] - '0'; //下板滤芯状态
                     }));
                     return true;
                 }

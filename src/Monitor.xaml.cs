@@ -30,6 +30,7 @@ namespace LaserHeadMonitor
             dicLanguage.Add(radio_Czech, "cs-CZ");
             dicLanguage.Add(radio_German, "de-DE");
             dicLanguage.Add(radio_English, "en-US");
+            dicLanguage.Add(radio_Spanish, "es-ES");
             dicLanguage.Add(radio_French, "fr-FR");
             dicLanguage.Add(radio_Italian, "it-IT");
             dicLanguage.Add(radio_Japanese, "ja-JP");
@@ -37,11 +38,11 @@ namespace LaserHeadMonitor
             dicLanguage.Add(radio_Russian, "ru-RU");
             dicLanguage.Add(radio_Portuguese, "pt-PT");
             dicLanguage.Add(radio_Turkish, "tr-TR");
-            dicLanguage.Add(radio_Vietnamese, "vi-VI");
+            dicLanguage.Add(radio_Vietnamese, "vi-VN");
             dicLanguage.Add(radio_Hungarian, "hu-HU");
-            dicLanguage.Add(radio_Polish, "po-PO");
-            PageClosed +=CloseFloatingPage;
-            PageChanged += ChangeFloatingPage;
+            dicLanguage.Add(radio_Polish, "pl-PL");
+            PageClosed = CloseFloatingPage;
+            PageChanged = ChangeFloatingPage;
             // Over a PLC link the offsets and thresholds entry is hidden; this runs only here, so
             // changing the link type later does not re-apply it.
             if (CommunicationData.SaveSource.MonitorConnectType == ConnectType.PLC)
@@ -292,7 +293,7 @@ namespace LaserHeadMonitor
             {
                 CommunicationData.SaveSource.MonitorConnectType = ConnectType.PLC;
             }
-            EMParameter.EMXMLConfig.WriteXMLFile(CommunicationData.prameterFilePath, CommunicationData.SaveSource);
+            EMXMLConfig.WriteXMLFile(CommunicationData.prameterFilePath, CommunicationData.SaveSource);
         }
         /// <summary>
         /// Shows the saved setting in the radios on every opening.
@@ -312,7 +313,7 @@ namespace LaserHeadMonitor
         {
             RadioButton radio =  (RadioButton)e.Source;
             CommunicationData.SaveSource.Language = dicLanguage[radio];
-            EMParameter.EMXMLConfig.WriteXMLFile(CommunicationData.prameterFilePath, CommunicationData.SaveSource);
+            EMXMLConfig.WriteXMLFile(CommunicationData.prameterFilePath, CommunicationData.SaveSource);
         }
 
         #endregion

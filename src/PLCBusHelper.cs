@@ -133,9 +133,7 @@ namespace LaserHeadMonitor
                     this.DataSource.Data_GraX = ReadPlcPinVariable<short>("g_niBS12KGravityAngleX");
                     this.DataSource.Data_GraY = ReadPlcPinVariable<short>("g_niBS12KGravityAngleY");
                     this.DataSource.Data_GraZ = ReadPlcPinVariable<short>("g_niBS12KGravityAngleZ");
-                    // Integer division: the fraction is lost before the value is stored, so 1567
-                    // becomes 15, not 15.67.
-                    this.DataSource.Data_DewTemp = ReadPlcPinVariable<short>("g_niBS12KEHum") / 100;//登露点值是数据除以100
+                    this.DataSource.Data_DewTemp = ReadPlcPinVariable<short>("g_niBS12KEHum") / 100.0;//登露点值是数据除以100
                     if (App.AppBSKType == BSKType.KE)
                     {
                         bool eLenseFlag = ReadPlcPinVariable<Boolean>("g_biBS12KElense");

@@ -8,6 +8,11 @@ namespace LaserHeadMonitor
     /// </summary>
     public partial class RedGreenTextBox : TextBox
     {
+        public RedGreenTextBox()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Registered as a dependency property so styles, triggers and bindings can read it. With
         /// no value set it defaults to false, which shows the reading as normal.

@@ -1,16 +1,6 @@
 #pragma warning disable CS8632
 #pragma warning disable CS0168
 #pragma warning disable CS0219
-using LaserHeadMonitor._6_Helper.OP.OP_Entity;
-using LaserHeadMonitor._6_Helper.SECSGEM.Entity;
-using LaserHeadMonitor._6_Helper.Utility;
-using LaserHeadMonitor.Communication.Dtos;
-using LaserHeadMonitor.Communication.MachineDtos;
-using LaserHeadMonitor.Communication.MachineDtos.DeviceMessage;
-using LaserHeadMonitor.Communication.MachineDtos.EquipmentMessage;
-using LaserHeadMonitor.Communication.MachineDtos.Message;
-using LaserHeadMonitor.SystemSetting;
-using LaserHeadMonitor.View;
 using System.Windows;
 using System.Windows.Controls;
 
