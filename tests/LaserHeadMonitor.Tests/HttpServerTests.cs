@@ -17,6 +17,7 @@ namespace LaserHeadMonitor.Tests
             byte[] firmware = new byte[70000];
             new Random(1).NextBytes(firmware);
             File.WriteAllBytes(Path.Combine(root, "head.bin"), firmware);
+            File.WriteAllBytes(Path.Combine(Directory.CreateDirectory(Path.Combine(root, "sub")).FullName, "inner.bin"), firmware);
             var server = new EMHttpServer("127.0.0.1");
             server.SetRootDir(root);
             using var client = new HttpClient();
@@ -24,6 +25,7 @@ namespace LaserHeadMonitor.Tests
 
             Assert.Equal(firmware, await client.GetByteArrayAsync(url + "head.bin"));
             Assert.Equal(HttpStatusCode.NotFound, (await client.GetAsync(url + "other.bin")).StatusCode);
+            Assert.Equal(HttpStatusCode.NotFound, (await client.GetAsync(url + "sub%2Finner.bin")).StatusCode);
 
             server.Stop();
             server.Start();
