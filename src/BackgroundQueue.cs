@@ -26,10 +26,10 @@ namespace LaserHeadMonitor
         /// </summary>
         public static Tuple<Delegate, object[]> Dequeue()
         {
-            if (DelegateTuples.Count == 0)
-                return null;
             lock (lockObject)
             {
+                if (DelegateTuples.Count == 0)
+                    return null;
                 return DelegateTuples.Dequeue();
             }
         }

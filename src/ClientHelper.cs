@@ -171,8 +171,9 @@ namespace LaserHeadMonitor
         }
 
         /// <summary>
-        /// Values must already be scaled to the device's integer units; SendSetConfigCommand does
-        /// that. Numbers are formatted with the invariant culture, so the JSON keeps a decimal point.
+        /// Values must already be scaled and rounded to the device's integer units;
+        /// SendSetConfigCommand does that. Numbers are formatted with the invariant culture, so
+        /// the JSON keeps a decimal point.
         /// </summary>
         public string SetConfig(double offset, double uptmp, double downtmp, double fcstmp, double coltmp, double temprise, double triseprom, double tempprom, double colprom, double cavpre, bool dewdiffalarm, double dewlimit)
         {
@@ -217,7 +218,7 @@ namespace LaserHeadMonitor
         /// </summary>
         public void SendSetConfigCommand(double offset, double uptmp, double downtmp, double fcstmp, double coltmp, double temprise, double triseprom, double tempprom, double colprom, double cavpre, bool forbiddendewdiffalarm, double dewlimit)
         {
-            Send(SetConfig(offset * 1000, uptmp * 100, downtmp * 100, fcstmp * 100, coltmp * 100, temprise * 100, triseprom * 100, tempprom * 100, colprom * 100, cavpre * 10, forbiddendewdiffalarm, dewlimit * 100));
+            Send(SetConfig(Math.Round(offset * 1000), Math.Round(uptmp * 100), Math.Round(downtmp * 100), Math.Round(fcstmp * 100), Math.Round(coltmp * 100), Math.Round(temprise * 100), Math.Round(triseprom * 100), Math.Round(tempprom * 100), Math.Round(colprom * 100), Math.Round(cavpre * 10), forbiddendewdiffalarm, Math.Round(dewlimit * 100)));
             Thread.Sleep(500);
             SendGetConfigCommand();
         }
@@ -324,51 +325,51 @@ namespace LaserHeadMonitor
 
                     if (nodata.ContainsKey("uptmp"))
                     {
-                        DataSource.Data_UpTmp = Convert.ToDouble(nodata["uptmp"]);
+                        DataSource.Data_UpTmp = Convert.ToDouble(nodata["uptmp"], CultureInfo.InvariantCulture);
                     }
                     if (nodata.ContainsKey("coltmp"))
                     {
-                        DataSource.Data_ColTmp = Convert.ToDouble(nodata["coltmp"]);
+                        DataSource.Data_ColTmp = Convert.ToDouble(nodata["coltmp"], CultureInfo.InvariantCulture);
                     }
                     if (nodata.ContainsKey("fcstmp"))
                     {
-                        DataSource.Data_FcsTmp = Convert.ToDouble(nodata["fcstmp"]);
+                        DataSource.Data_FcsTmp = Convert.ToDouble(nodata["fcstmp"], CultureInfo.InvariantCulture);
                     }
                     if (nodata.ContainsKey("downtmp"))
                     {
-                        DataSource.Data_DownTmp = Convert.ToDouble(nodata["downtmp"]);
+                        DataSource.Data_DownTmp = Convert.ToDouble(nodata["downtmp"], CultureInfo.InvariantCulture);
                     }
                     if (nodata.ContainsKey("hum"))
                     {
-                        DataSource.Data_DewTemp = Convert.ToDouble(nodata["hum"]);
+                        DataSource.Data_DewTemp = Convert.ToDouble(nodata["hum"], CultureInfo.InvariantCulture);
                     }
                     if (nodata.ContainsKey("cavpre"))
                     {
-                        DataSource.Data_CavPre = Convert.ToDouble(nodata["cavpre"]);
+                        DataSource.Data_CavPre = Convert.ToDouble(nodata["cavpre"], CultureInfo.InvariantCulture);
                     }
                     if (nodata.ContainsKey("cutpre"))
                     {
-                        DataSource.Data_CutPre = Convert.ToDouble(nodata["cutpre"]);
+                        DataSource.Data_CutPre = Convert.ToDouble(nodata["cutpre"], CultureInfo.InvariantCulture);
                     }
                     if (nodata.ContainsKey("grax"))
                     {
-                        DataSource.Data_GraX = Convert.ToDouble(nodata["grax"]);
+                        DataSource.Data_GraX = Convert.ToDouble(nodata["grax"], CultureInfo.InvariantCulture);
                     }
                     if (nodata.ContainsKey("gray"))
                     {
-                        DataSource.Data_GraY = Convert.ToDouble(nodata["gray"]);
+                        DataSource.Data_GraY = Convert.ToDouble(nodata["gray"], CultureInfo.InvariantCulture);
                     }
                     if (nodata.ContainsKey("graz"))
                     {
-                        DataSource.Data_GraZ = Convert.ToDouble(nodata["graz"]);
+                        DataSource.Data_GraZ = Convert.ToDouble(nodata["graz"], CultureInfo.InvariantCulture);
                     }
                     if (nodata.ContainsKey("focalPos"))
                     {
-                        DataSource.Data_FocalPos = Convert.ToDouble(nodata["focalPos"]);
+                        DataSource.Data_FocalPos = Convert.ToDouble(nodata["focalPos"], CultureInfo.InvariantCulture);
                     }
                     if (nodata.ContainsKey("followPos"))
                     {
-                        DataSource.Data_FollowPos = Convert.ToDouble(nodata["followPos"]);
+                        DataSource.Data_FollowPos = Convert.ToDouble(nodata["followPos"], CultureInfo.InvariantCulture);
                     }
                     if (nodata.ContainsKey("downins"))
                     {

@@ -291,6 +291,7 @@ namespace LaserHeadMonitor
                 // Zero is the only value that raises IsDownInsOver, and any other reading clears
                 // it. There is no warning tier.
                 IsDownInsOver = Data_DownIns == 0;
+                FloatingWindow.GlobalInst.IsDataOver = isDataOver;
             }
         }
 

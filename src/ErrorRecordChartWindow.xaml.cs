@@ -54,8 +54,8 @@ namespace LaserHeadMonitor
         {
             if (box_Files.SelectedItem != null)
             {
-                var str = box_Files.SelectedItem.ToString();
-                var path = RecordQueue.Directory + str;
+                // The full path keeps a file's subfolder.
+                var path = ((FileInfo)box_Files.SelectedItem).FullName;
                 try
                 {
                     var recordQueue = new RecordQueue();
@@ -64,6 +64,9 @@ namespace LaserHeadMonitor
                     if (recordQueue.QueueForFile == null) return;
                     
                     diagram.Series.Clear();
+                    // Each import starts the range afresh, as the first one does.
+                    VisualRange.MinValue = null;
+                    VisualRange.MaxValue = null;
                     var time = recordQueue.QueueForFile.Time;
                     SplineSeries2D series1 = new SplineSeries2D { DisplayName = Properties.Resources.上保护镜温度 + time };
                     SplineSeries2D series2 = new SplineSeries2D { DisplayName = Properties.Resources.下保护镜温度 + time };
@@ -84,15 +87,16 @@ namespace LaserHeadMonitor
                     diagram.Series.Add(series3);
                     diagram.Series.Add(series4);
                 }
-                catch (Exception)
-                { }
+                catch (Exception ex)
+                {
+                    LogHelper.Error(ex.Message);
+                }
             }
         }
         private void AddPoint(SplineSeries2D splineSeries2D, int arguement, double value)
         {
             splineSeries2D.AddPoint(arguement, value);
-            // The range only ever widens and is not reset by a new import: a max of 95 stays even
-            // when the next file peaks at 60.
+            // The range only widens while one file is imported; Import resets it for each file.
             if (value > VisualRangeMax) VisualRangeMax = value;
             if (value < VisualRangeMin) VisualRangeMin = value;
         }

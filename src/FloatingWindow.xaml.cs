@@ -160,6 +160,8 @@ namespace LaserHeadMonitor
         #region 窗口闭合
         private void WindowClosed(object sender, EventArgs e)
         {
+            MainShowTimer.Stop();
+            RecordTimer.Stop();
             Disconnect();
             if(CommunicationData.SaveSource.MonitorConnectType == ConnectType.Wifi)
             {
@@ -261,11 +263,12 @@ namespace LaserHeadMonitor
                 case 3:
                     datasource.DynamicName = Properties.Resources.切割气压;
                     datasource.DynamicData = string.Format("{0}bar", datasource.Data_CutPre);
-                    // Cutting pressure has no warning tier; the second-value flags keep the values
-                    // from the previous case.
+                    // Cutting pressure has no warning tier and no second value.
                     datasource.IsDynamicWarning = false;
                     datasource.IsDynamicOver = datasource.IsCutPreOver;
                     datasource.DynamicData2 = "";
+                    datasource.IsDynamic2Warning = false;
+                    datasource.IsDynamic2Over = false;
                     MainShowTimerCount++;
                     break;
                 default:

@@ -341,13 +341,13 @@ namespace LaserHeadMonitor
                 {
                     // Register 25 (cutting head pressure) is read by GetConfig but is not written
                     // here. That is why two block writes are used, at 20 to 24 and at 26 to 29.
-                    WriteSingle(12, (ushort)(offset * 1000.0d)); //焦点偏移
+                    WriteSingle(12, GetUShortFromDouble(offset * 1000.0d)); //焦点偏移
                     // The temperatures are scaled by 100 and the cavity pressure by 10, matching
                     // the divisors in GetConfig. For example, 45.67 °C is written as 4567.
                     WriteMultiple(20, new ushort[] { GetUShortFromDouble(uptmp * 100.0d), GetUShortFromDouble(downtmp * 100.0d), GetUShortFromDouble(fcstmp * 100.0d), GetUShortFromDouble(coltmp * 100.0d), GetUShortFromDouble(cavpre * 10.0d) }); //上板端温度~阈值设置~腔体压力
                     WriteMultiple(26, new ushort[] { GetUShortFromDouble(temprise * 100.0d), GetUShortFromDouble(triseprom * 100.0d), GetUShortFromDouble(tempprom * 100.0d), GetUShortFromDouble(colprom * 100.0d) });//温升阈值~温度预警~矫直镜温度预警
                     WriteSingle(43, Convert.ToUInt16(dewdiffalarm)); //禁止上板端温度与露点温度差压报警
-                    WriteSingle(52, (ushort)(dewlimit * 100.0d)); //上板端温度与露点温度差值
+                    WriteSingle(52, GetUShortFromDouble(dewlimit * 100.0d)); //上板端温度与露点温度差值
                     // There is an extra pause after the final write before this method reports
                     // success and the loop's next pass reads back.
                     Thread.Sleep(500);
@@ -520,10 +520,10 @@ namespace LaserHeadMonitor
         /// </summary>
         private ushort GetUShortFromDouble(double value)
         {
-            // Casting to short truncates toward zero, and values outside -32768 to 32767 do not
-            // stay in range. A negative value yields its 16-bit two's complement bits. For
+            // The value is rounded to the nearest whole number, and values outside -32768 to 32767
+            // do not stay in range. A negative value yields its 16-bit two's complement bits. For
             // example, -1234 becomes 1111101100101110, which is 64302.
-            var str = Convert.ToString((short)value, 2); //16位的2进制数值字符串
+            var str = Convert.ToString((short)Math.Round(value), 2); //16位的2进制数值字符串
             return Convert.ToUInt16(str, 2); //转ushort
         }
 

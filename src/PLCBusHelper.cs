@@ -55,8 +55,8 @@ namespace LaserHeadMonitor
                     LaserHeadMonitor.FloatingWindow.GlobalInst.Dispatcher.BeginInvoke((Action)(() => {
                         LaserHeadMonitor.FloatingWindow.GlobalInst.IsConnect = true;
                     }));
-                    // GetConfig and ReadData only queue work on the dispatcher and return at once,
-                    // so their read errors are swallowed there and never reach the catch below.
+                    // GetConfig and ReadData wait for their reads on the dispatcher; a failed data
+                    // read is thrown on to the catch below.
                     GetConfig();
                     ReadData();
                     //执行后台队列
@@ -107,11 +107,11 @@ namespace LaserHeadMonitor
                 return;
             }
             // Every read runs on the UI thread, so a slow controller stalls the window for the
-            // whole batch.
-            LaserHeadMonitor.FloatingWindow.GlobalInst.Dispatcher.BeginInvoke((Action)(() =>
+            // whole batch; this thread waits for it, so batches never pile up.
+            LaserHeadMonitor.FloatingWindow.GlobalInst.Dispatcher.Invoke((Action)(() =>
             {
-                // If one read fails, later fields keep their old values and FrameMonitorData is
-                // not reset, so the frame timeout in the window can fire.
+                // If one read fails, later fields keep their old values and the error is thrown
+                // on, so the polling loop shows the link as broken.
                 try
                 {
                     //焦点
@@ -168,6 +168,7 @@ namespace LaserHeadMonitor
                 catch
                 {
                     /*数据通讯超时*/
+                    throw;
                 }
             }));
         }
@@ -180,7 +181,7 @@ namespace LaserHeadMonitor
             {
                 return;
             }
-            LaserHeadMonitor.FloatingWindow.GlobalInst.Dispatcher.BeginInvoke((Action)(() =>
+            LaserHeadMonitor.FloatingWindow.GlobalInst.Dispatcher.Invoke((Action)(() =>
             {
                 try
                 {
@@ -190,9 +191,6 @@ namespace LaserHeadMonitor
                     {
                         return;
                     }
-                    // Set before the reads, so it is true even if a later read fails.
-                    this.DataSource.IsConfigInitialized = true;
-
                     this.DataSource.Config_Offset = ReadPlcPinVariable<short>("g_niBS12KZeroFocusOffsetDisplay") / 1000.0; //mm
                     this.DataSource.Config_UpTmp = ReadPlcPinVariable<short>("g_niBS12KTopProtectiveWindowTemperAlarmSet") / 100.0; //℃
                     this.DataSource.Config_DownTmp = ReadPlcPinVariable<short>("g_niBS12KBottomProtectiveWindowTemperAlarmSet") / 100.0; //℃
@@ -210,6 +208,8 @@ namespace LaserHeadMonitor
                     this.DataSource.DewTempLimit = ReadPlcPinVariable<short>("g_biDewPointOffset") / 100.0;//温升值是温度值除以100
                     // Config_Tmp follows the top-window limit.
                     this.DataSource.Config_Tmp = this.DataSource.Config_UpTmp;
+                    // Set after the reads, so a failed read leaves the limits unused.
+                    this.DataSource.IsConfigInitialized = true;
                 }
                 catch
                 {

@@ -2,6 +2,7 @@ using System;
 using System.Net.WebSockets;
 using System.Reflection;
 using System.Security.Cryptography;
+using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Effects;
@@ -65,11 +66,12 @@ namespace LaserHeadMonitor
         /// </summary>
         private void Comfirm(object sender, RoutedEventArgs e)
         {
-            string password = "adminjq";
+            // The SHA-256 of the password, so the password itself is not kept in the program.
+            string passwordHash = "44908FE7DD343F07DF6F8574462A2E01E5D31DDB37172C4D4780F7A49A17DF5A";
 
             if (ciphertext.Visibility == Visibility.Visible)
             {
-                if (ciphertext.Password == password)
+                if (Sha256(ciphertext.Password) == passwordHash)
                 {
                     Monitor.PageChanged?.Invoke(new DeveloperParamWritePage());
                 }
@@ -80,7 +82,7 @@ namespace LaserHeadMonitor
             }
             else if (ciphertext.Visibility == Visibility.Collapsed)
             {
-                if (cleartext.Text == password)
+                if (Sha256(cleartext.Text) == passwordHash)
                 {
                     Monitor.PageChanged?.Invoke(new DeveloperParamWritePage());
                 }
@@ -92,6 +94,14 @@ namespace LaserHeadMonitor
             else
             {
                 errorTip.Visibility = Visibility.Visible;
+            }
+        }
+
+        private static string Sha256(string text)
+        {
+            using (SHA256 sha256 = SHA256.Create())
+            {
+                return BitConverter.ToString(sha256.ComputeHash(Encoding.UTF8.GetBytes(text))).Replace("-", "");
             }
         }
         #endregion
