@@ -1,10 +1,7 @@
-#pragma warning disable CS8632
-#pragma warning disable CS0168
-#pragma warning disable CS0219
 using System.Windows;
 using System.Windows.Controls;
 
-namespace LaserHeadMonitor._1_Page
+namespace LaserHeadMonitor
 {
     /// <summary>
     /// HintWindow.xaml 的交互逻辑
