@@ -4,7 +4,7 @@ namespace LaserHeadMonitor
     using System.Windows.Controls;
 
     /// <summary>
-    /// redgreentextbox.xaml에 대한 상호 작용 논리
+    /// RedGreenTextBox.xaml에 대한 상호 작용 논리
     /// </summary>
     public partial class RedGreenTextBox : TextBox
     {
