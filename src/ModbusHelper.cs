@@ -67,7 +67,7 @@ namespace LaserHeadMonitor
                     var b = obj?.Item1.DynamicInvoke(obj.Item2);
                     // Only a bool false from the command counts as a link failure. A null queue
                     // entry or a non-bool result is ignored.
-                    if (b is bool && (bool)b == false)
+                    if (b is false)
                     {
                         SerialPort?.Close();
                         LogHelper.Error(Properties.Resources._485连接中断);
@@ -110,7 +110,7 @@ namespace LaserHeadMonitor
                 var array = SerialPort.GetPortNames();
                 return array.ToList();
             }
-            catch (System.Exception ex)
+            catch (Exception ex)
             {
                 LogHelper.Error(Properties.Resources._485获取串口列表出错 + " " + Properties.Resources.信息 + "：" + ex.Message);
                 // Returns null rather than an empty list, so callers of COMs must check for null.
@@ -181,14 +181,10 @@ namespace LaserHeadMonitor
                     // UI thread. The method returns true before the update has run, and the lambda
                     // keeps data1 and data2 alive until it does.
                     FloatingWindow.GlobalInst.Dispatcher.BeginInvoke(new Action(() => {
-                        var data1_0 = data1[0];
-                        var data1_1 = data1[1];
-                        var data1_2 = data1[2];
-                        var data1_3 = data1[3];
                         // Example: the words 0x86A0 and 0x0001 give 0x000186A0 = 100000, which is
                         // 100.000. The words 0xFC18 and 0xFFFF give -1000, which is -1.000.
-                        DataSource.Data_FocalPos = GetInt32FromTwoUshorts(data1_1, data1_0) / 1000.0d; //焦点位置
-                        DataSource.Data_FollowPos = GetInt32FromTwoUshorts(data1_3, data1_2) / 1000.0d; //跟随位置
+                        DataSource.Data_FocalPos = GetInt32FromTwoUshorts(data1[1], data1[0]) / 1000.0d; //焦点位置
+                        DataSource.Data_FollowPos = GetInt32FromTwoUshorts(data1[3], data1[2]) / 1000.0d; //跟随位置
 
                         // The temperatures are signed 16-bit values in hundredths. For example,
                         // 0xFB2E is -1234, which is -12.34.
@@ -235,9 +231,7 @@ namespace LaserHeadMonitor
                         DataSource.Type = data1[0]; //类型
                         DataSource.MV = data1[1]; //伺服电压
                         DataSource.WV = data1[2]; //水冷系统电压
-                        var data1_3 = data1[3];
-                        var data1_4 = data1[4];
-                        DataSource.AI = GetInt32FromTwoUshorts(data1_4, data1_3); //伺服电机AI值
+                        DataSource.AI = GetInt32FromTwoUshorts(data1[4], data1[3]); //伺服电机AI值
 
                         DataSource.ALM = data2[0]; //设备故障
                         DataSource.IO = data2[1]; //设备IO状态
@@ -464,7 +458,7 @@ namespace LaserHeadMonitor
                 try
                 {
                     // Lead screw is multiplied by 1000 on write and divided by 1000 on read.
-                    WriteMultiple(40, new ushort[] { (ushort)opticalRatio, (ushort)(leadScrew * 1000), (ushort)focusPowerOnBack, (ushort)(developerParam1), (ushort)(strayLightAlarmSensitivity), (ushort)(developerParam2), (ushort)(developerParam3) });
+                    WriteMultiple(40, new ushort[] { (ushort)opticalRatio, (ushort)(leadScrew * 1000), (ushort)focusPowerOnBack, (ushort)developerParam1, (ushort)strayLightAlarmSensitivity, (ushort)developerParam2, (ushort)developerParam3 });
                     // A successful write is followed by a read-back. The result of that read
                     // decides the return value, and its failure is logged by
                     // GetDeveloperParamWrite itself.
