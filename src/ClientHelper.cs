@@ -321,63 +321,63 @@ namespace LaserHeadMonitor
 
                 if (data.ContainsKey("reported"))
                 {
-                    Dictionary<string, string> nodata = data["reported"];
+                    Dictionary<string, string> reported = data["reported"];
 
-                    if (nodata.ContainsKey("uptmp"))
+                    if (reported.ContainsKey("uptmp"))
                     {
-                        DataSource.Data_UpTmp = Convert.ToDouble(nodata["uptmp"], CultureInfo.InvariantCulture);
+                        DataSource.Data_UpTmp = Convert.ToDouble(reported["uptmp"], CultureInfo.InvariantCulture);
                     }
-                    if (nodata.ContainsKey("coltmp"))
+                    if (reported.ContainsKey("coltmp"))
                     {
-                        DataSource.Data_ColTmp = Convert.ToDouble(nodata["coltmp"], CultureInfo.InvariantCulture);
+                        DataSource.Data_ColTmp = Convert.ToDouble(reported["coltmp"], CultureInfo.InvariantCulture);
                     }
-                    if (nodata.ContainsKey("fcstmp"))
+                    if (reported.ContainsKey("fcstmp"))
                     {
-                        DataSource.Data_FcsTmp = Convert.ToDouble(nodata["fcstmp"], CultureInfo.InvariantCulture);
+                        DataSource.Data_FcsTmp = Convert.ToDouble(reported["fcstmp"], CultureInfo.InvariantCulture);
                     }
-                    if (nodata.ContainsKey("downtmp"))
+                    if (reported.ContainsKey("downtmp"))
                     {
-                        DataSource.Data_DownTmp = Convert.ToDouble(nodata["downtmp"], CultureInfo.InvariantCulture);
+                        DataSource.Data_DownTmp = Convert.ToDouble(reported["downtmp"], CultureInfo.InvariantCulture);
                     }
-                    if (nodata.ContainsKey("hum"))
+                    if (reported.ContainsKey("hum"))
                     {
-                        DataSource.Data_DewTemp = Convert.ToDouble(nodata["hum"], CultureInfo.InvariantCulture);
+                        DataSource.Data_DewTemp = Convert.ToDouble(reported["hum"], CultureInfo.InvariantCulture);
                     }
-                    if (nodata.ContainsKey("cavpre"))
+                    if (reported.ContainsKey("cavpre"))
                     {
-                        DataSource.Data_CavPre = Convert.ToDouble(nodata["cavpre"], CultureInfo.InvariantCulture);
+                        DataSource.Data_CavPre = Convert.ToDouble(reported["cavpre"], CultureInfo.InvariantCulture);
                     }
-                    if (nodata.ContainsKey("cutpre"))
+                    if (reported.ContainsKey("cutpre"))
                     {
-                        DataSource.Data_CutPre = Convert.ToDouble(nodata["cutpre"], CultureInfo.InvariantCulture);
+                        DataSource.Data_CutPre = Convert.ToDouble(reported["cutpre"], CultureInfo.InvariantCulture);
                     }
-                    if (nodata.ContainsKey("grax"))
+                    if (reported.ContainsKey("grax"))
                     {
-                        DataSource.Data_GraX = Convert.ToDouble(nodata["grax"], CultureInfo.InvariantCulture);
+                        DataSource.Data_GraX = Convert.ToDouble(reported["grax"], CultureInfo.InvariantCulture);
                     }
-                    if (nodata.ContainsKey("gray"))
+                    if (reported.ContainsKey("gray"))
                     {
-                        DataSource.Data_GraY = Convert.ToDouble(nodata["gray"], CultureInfo.InvariantCulture);
+                        DataSource.Data_GraY = Convert.ToDouble(reported["gray"], CultureInfo.InvariantCulture);
                     }
-                    if (nodata.ContainsKey("graz"))
+                    if (reported.ContainsKey("graz"))
                     {
-                        DataSource.Data_GraZ = Convert.ToDouble(nodata["graz"], CultureInfo.InvariantCulture);
+                        DataSource.Data_GraZ = Convert.ToDouble(reported["graz"], CultureInfo.InvariantCulture);
                     }
-                    if (nodata.ContainsKey("focalPos"))
+                    if (reported.ContainsKey("focalPos"))
                     {
-                        DataSource.Data_FocalPos = Convert.ToDouble(nodata["focalPos"], CultureInfo.InvariantCulture);
+                        DataSource.Data_FocalPos = Convert.ToDouble(reported["focalPos"], CultureInfo.InvariantCulture);
                     }
-                    if (nodata.ContainsKey("followPos"))
+                    if (reported.ContainsKey("followPos"))
                     {
-                        DataSource.Data_FollowPos = Convert.ToDouble(nodata["followPos"], CultureInfo.InvariantCulture);
+                        DataSource.Data_FollowPos = Convert.ToDouble(reported["followPos"], CultureInfo.InvariantCulture);
                     }
-                    if (nodata.ContainsKey("downins"))
+                    if (reported.ContainsKey("downins"))
                     {
-                        DataSource.Data_DownIns = Convert.ToInt32(nodata["downins"]);
+                        DataSource.Data_DownIns = Convert.ToInt32(reported["downins"]);
                     }
-                    if (nodata.ContainsKey("sldins"))
+                    if (reported.ContainsKey("sldins"))
                     {
-                        DataSource.Data_Sldins = Convert.ToInt32(nodata["sldins"]);
+                        DataSource.Data_Sldins = Convert.ToInt32(reported["sldins"]);
                     }
                 }
             }
@@ -557,7 +557,7 @@ namespace LaserHeadMonitor
                 {
                     // The marker is removed first so that every remaining value is an int list for
                     // this dictionary type.
-                    string systemAlmInfoMsg = msg.Replace("\"reported\":{\"type\":\"alminfo\"},", "");
+                    string systemAlmInfoMsg = msg.Replace(systemDefaultAlmInfoMsg, "");
                     Dictionary<string, List<int>> data = JsonConvert.DeserializeObject<Dictionary<string, List<int>>>(systemAlmInfoMsg);
                     
                     if (data.ContainsKey("node"))
@@ -615,10 +615,10 @@ namespace LaserHeadMonitor
         {
             try
             {
-                string systemDefaultConfigMsg = "\"reported\":{\"type\":\"updata\"},";
+                string systemDefaultUpdateMsg = "\"reported\":{\"type\":\"updata\"},";
                 // The update status is read from the "updata" key; any value other than success or
                 // fail still clears the updating flag but leaves the message unchanged.
-                if (msg.Contains(systemDefaultConfigMsg))
+                if (msg.Contains(systemDefaultUpdateMsg))
                 {
 
                     Dictionary<string, object> data = JsonConvert.DeserializeObject<Dictionary<string, object>>(msg);
@@ -737,11 +737,11 @@ namespace LaserHeadMonitor
                 {
                     IPInterfaceProperties ip = item.GetIPProperties();
                     var addrs = ip.UnicastAddresses;
-                    foreach (var item1 in addrs)
+                    foreach (var address in addrs)
                     {
-                        if (item1.Address.AddressFamily == AddressFamily.InterNetwork)
+                        if (address.Address.AddressFamily == AddressFamily.InterNetwork)
                         {
-                            HttpIp = item1.Address.ToString();
+                            HttpIp = address.Address.ToString();
                             return;
                         }
                     }
