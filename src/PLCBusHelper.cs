@@ -21,7 +21,7 @@ namespace LaserHeadMonitor
         /// </summary>
         static PLCBusHelper()
         {
-            GlobalPLCBusHelper = new PLCBusHelper(LaserHeadMonitor.CommunicationData.Source);
+            GlobalPLCBusHelper = new PLCBusHelper(CommunicationData.Source);
         }
 
         private DataSource DataSource;
@@ -52,8 +52,8 @@ namespace LaserHeadMonitor
                 while (true)
                 {
                     /*连接成功*/
-                    LaserHeadMonitor.FloatingWindow.GlobalInst.Dispatcher.BeginInvoke((Action)(() => {
-                        LaserHeadMonitor.FloatingWindow.GlobalInst.IsConnect = true;
+                    FloatingWindow.GlobalInst.Dispatcher.BeginInvoke((Action)(() => {
+                        FloatingWindow.GlobalInst.IsConnect = true;
                     }));
                     // GetConfig and ReadData wait for their reads on the dispatcher; a failed data
                     // read is thrown on to the catch below.
@@ -73,11 +73,11 @@ namespace LaserHeadMonitor
             catch
             {
                 /*连接断开*/
-                LaserHeadMonitor.FloatingWindow.GlobalInst.Dispatcher.BeginInvoke((Action)(() => {
+                FloatingWindow.GlobalInst.Dispatcher.BeginInvoke((Action)(() => {
                     // Warning and over-limit flags are cleared together with the connection flag,
                     // so stale alarms are not shown while disconnected.
-                    LaserHeadMonitor.FloatingWindow.GlobalInst.IsConnect = false;
-                    LaserHeadMonitor.CommunicationData.Source.ResetWarningAndOverData();
+                    FloatingWindow.GlobalInst.IsConnect = false;
+                    CommunicationData.Source.ResetWarningAndOverData();
                 }));
             }
         }
@@ -108,69 +108,61 @@ namespace LaserHeadMonitor
             }
             // Every read runs on the UI thread, so a slow controller stalls the window for the
             // whole batch; this thread waits for it, so batches never pile up.
-            LaserHeadMonitor.FloatingWindow.GlobalInst.Dispatcher.Invoke((Action)(() =>
+            FloatingWindow.GlobalInst.Dispatcher.Invoke(() =>
             {
                 // If one read fails, later fields keep their old values and the error is thrown
                 // on, so the polling loop shows the link as broken.
-                try
+                //焦点
+                this.DataSource.Data_FocalPos = ReadPlcPinVariable<int>("g_noPositionSetFocus") / 1000.0; //mm
+                //随动
+                this.DataSource.Data_FollowPos = ReadPlcPinVariable<int>("g_niBS12KActualFocus") / 1000.0; //mm
+                //焦深校正
+                this.DataSource.Data_FocusShiftValue = ReadPlcGlobalVariable<double>("g_fFocusShiftValue"); //mm
+
+                this.DataSource.ALM = ReadPlcPinVariable<short>("g_niBS12KFocusMotorErrorCode");
+                // Temperatures arrive as hundredths of a degree; for example 2534 becomes
+                // 25.34 °C.
+                this.DataSource.Data_UpTmp = ReadPlcPinVariable<short>("g_niBS12KTopProtectiveWindowTemper") / 100.0; //℃
+                this.DataSource.Data_DownTmp = ReadPlcPinVariable<short>("g_niBS12KBottomProtectiveWindowTemper") / 100.0; //℃
+                this.DataSource.Data_FcsTmp = ReadPlcPinVariable<short>("g_niBS12KFocusLensTemperature") / 100.0; //℃
+                this.DataSource.Data_ColTmp = ReadPlcPinVariable<short>("g_niBS12KCavityTemperature") / 100.0; //℃
+                // Cavity pressure is in tenths of a mbar; for example 153 becomes 15.3 mbar.
+                this.DataSource.Data_CavPre = ReadPlcPinVariable<short>("g_niBS12KCavityPressure") / 10.0; //mbar
+                this.DataSource.Data_GraX = ReadPlcPinVariable<short>("g_niBS12KGravityAngleX");
+                this.DataSource.Data_GraY = ReadPlcPinVariable<short>("g_niBS12KGravityAngleY");
+                this.DataSource.Data_GraZ = ReadPlcPinVariable<short>("g_niBS12KGravityAngleZ");
+                this.DataSource.Data_DewTemp = ReadPlcPinVariable<short>("g_niBS12KEHum") / 100.0;//登露点值是数据除以100
+                if (App.AppBSKType == BSKType.KE)
                 {
-                    //焦点
-                    this.DataSource.Data_FocalPos = ReadPlcPinVariable<int>("g_noPositionSetFocus") / 1000.0; //mm
-                    //随动
-                    this.DataSource.Data_FollowPos = ReadPlcPinVariable<int>("g_niBS12KActualFocus") / 1000.0; //mm
-                    //焦深校正
-                    this.DataSource.Data_FocusShiftValue = ReadPlcGlobalVariable<double>("g_fFocusShiftValue"); //mm
+                    bool eLenseFlag = ReadPlcPinVariable<Boolean>("g_biBS12KElense");
+                    // On the KE head cutting pressure is scaled by 100; other heads use 10
+                    // (see the else branch), so 250 reads 2.5 bar on KE and 25.0 bar
+                    // elsewhere.
+                    this.DataSource.Data_CutPre = ReadPlcPinVariable<short>("g_niBS12KCuttingGasPressure") / 100.0; //bar
 
-                    this.DataSource.ALM = ReadPlcPinVariable<short>("g_niBS12KFocusMotorErrorCode");
-                    // Temperatures arrive as hundredths of a degree; for example 2534 becomes
-                    // 25.34 °C.
-                    this.DataSource.Data_UpTmp = ReadPlcPinVariable<short>("g_niBS12KTopProtectiveWindowTemper") / 100.0; //℃
-                    this.DataSource.Data_DownTmp = ReadPlcPinVariable<short>("g_niBS12KBottomProtectiveWindowTemper") / 100.0; //℃
-                    this.DataSource.Data_FcsTmp = ReadPlcPinVariable<short>("g_niBS12KFocusLensTemperature") / 100.0; //℃
-                    this.DataSource.Data_ColTmp = ReadPlcPinVariable<short>("g_niBS12KCavityTemperature") / 100.0; //℃
-                    // Cavity pressure is in tenths of a mbar; for example 153 becomes 15.3 mbar.
-                    this.DataSource.Data_CavPre = ReadPlcPinVariable<short>("g_niBS12KCavityPressure") / 10.0; //mbar
-                    this.DataSource.Data_GraX = ReadPlcPinVariable<short>("g_niBS12KGravityAngleX");
-                    this.DataSource.Data_GraY = ReadPlcPinVariable<short>("g_niBS12KGravityAngleY");
-                    this.DataSource.Data_GraZ = ReadPlcPinVariable<short>("g_niBS12KGravityAngleZ");
-                    this.DataSource.Data_DewTemp = ReadPlcPinVariable<short>("g_niBS12KEHum") / 100.0;//登露点值是数据除以100
-                    if (App.AppBSKType == BSKType.KE)
+                    // On KE the window-in-position value comes from the lens flag: true maps
+                    // to 0, false to 1.
+                    if(eLenseFlag)
                     {
-                        bool eLenseFlag = ReadPlcPinVariable<Boolean>("g_biBS12KElense");
-                        // On the KE head cutting pressure is scaled by 100; other heads use 10
-                        // (see the else branch), so 250 reads 2.5 bar on KE and 25.0 bar
-                        // elsewhere.
-                        this.DataSource.Data_CutPre = ReadPlcPinVariable<short>("g_niBS12KCuttingGasPressure") / 100.0; //bar
-
-                        // On KE the window-in-position value comes from the lens flag: true maps
-                        // to 0, false to 1.
-                        if(eLenseFlag)
-                        {
-                            this.DataSource.Data_DownIns = 0;//全部有值
-                        }
-                        else
-                        {
-                            this.DataSource.Data_DownIns = 1;
-                        }
-
+                        this.DataSource.Data_DownIns = 0;//全部有值
                     }
                     else
                     {
-                        this.DataSource.Data_DownIns = ReadPlcPinVariable<short>("g_niBS12KBottomProtectiveWindowInPosition");
-                        this.DataSource.Data_CutPre = ReadPlcPinVariable<short>("g_niBS12KCuttingGasPressure") / 10.0; //bar
+                        this.DataSource.Data_DownIns = 1;
                     }
 
-                    // The body flag is stored as 0 or 1.
-                    this.DataSource.Data_Sldins = Convert.ToInt32(ReadPlcPinVariable<Boolean>("g_biBS12KEbody"));
-                    /*数据通讯更新*/
-                    LaserHeadMonitor.CommunicationData.Source.FrameMonitorData = 0;
                 }
-                catch
+                else
                 {
-                    /*数据通讯超时*/
-                    throw;
+                    this.DataSource.Data_DownIns = ReadPlcPinVariable<short>("g_niBS12KBottomProtectiveWindowInPosition");
+                    this.DataSource.Data_CutPre = ReadPlcPinVariable<short>("g_niBS12KCuttingGasPressure") / 10.0; //bar
                 }
-            }));
+
+                // The body flag is stored as 0 or 1.
+                this.DataSource.Data_Sldins = Convert.ToInt32(ReadPlcPinVariable<Boolean>("g_biBS12KEbody"));
+                /*数据通讯更新*/
+                CommunicationData.Source.FrameMonitorData = 0;
+            });
         }
         /// <summary>
         /// 获取配置
@@ -181,7 +173,7 @@ namespace LaserHeadMonitor
             {
                 return;
             }
-            LaserHeadMonitor.FloatingWindow.GlobalInst.Dispatcher.Invoke((Action)(() =>
+            FloatingWindow.GlobalInst.Dispatcher.Invoke(() =>
             {
                 try
                 {
@@ -215,7 +207,7 @@ namespace LaserHeadMonitor
                 {
                     /*数据通讯超时*/
                 }
-            }));
+            });
         }
     }
 }
