@@ -730,9 +730,6 @@ namespace LaserHeadMonitor
             IsDownTmpWarning = false;
             IsDownTmpRiseWarning = false;
             IsColTmpWarning = false;
-            IsUpTmpRiseWarning = false;
-            IsFcsTmpRiseWarning = false;
-            IsDownTmpRiseWarning = false;
             FloatingWindow.GlobalInst.IsDataWarning = isDataWarning;
         }
 
@@ -742,7 +739,7 @@ namespace LaserHeadMonitor
         /// </summary>
         private bool isDataWarning =>       //判断是否又数据报警
             IsUpTmpWarning || IsUpTmpRiseWarning || IsFcsTmpWarning || IsFcsTmpRiseWarning || IsDownTmpWarning || IsDownTmpRiseWarning || 
-            IsColTmpWarning || IsUpTmpRiseWarning || IsFcsTmpRiseWarning || IsDownTmpRiseWarning;
+            IsColTmpWarning;
 
         private bool _isUpTmpOver;
         public bool IsUpTmpOver
