@@ -15,7 +15,7 @@ namespace LaserHeadMonitor
             InitializeComponent();
             // The state is only requested over Wi-Fi; with any other connection type nothing is
             // fetched when the page opens.
-            if ((CommunicationData.SaveSource.MonitorConnectType == ConnectType.Wifi))
+            if (CommunicationData.SaveSource.MonitorConnectType == ConnectType.Wifi)
             {
                 ClientHelper.GlobalClientHelper.SendGetStateCommand(true);
             }
@@ -28,7 +28,7 @@ namespace LaserHeadMonitor
         /// </summary>
         private void UpdateState(object sender, RoutedEventArgs e)
         {
-            if ((CommunicationData.SaveSource.MonitorConnectType == ConnectType.Wifi))
+            if (CommunicationData.SaveSource.MonitorConnectType == ConnectType.Wifi)
             {
                 ClientHelper.GlobalClientHelper.SendGetStateCommand(true);
             }
